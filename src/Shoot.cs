@@ -7,6 +7,7 @@ public class Shoot : MonoBehaviour {
 	private bool clicked;
 	
 	void Start () {
+		Setup();
 	}
 	
 	/// <summary>
