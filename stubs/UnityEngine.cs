@@ -448,7 +448,7 @@ namespace UnityEngine {
 		}
 
 		internal static List<Component> Live() {
-			return world.Where(g => g.active && !g.destroyed).SelectMany(g => g.components).Where(c => !c.destroyed).ToList();
+			return world.Where(g => g.active).SelectMany(g => g.components).Where(c => !c.destroyed).ToList();
 		}
 
 		static void Each(List<Component> live, string method) {
