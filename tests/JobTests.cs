@@ -95,7 +95,7 @@ public class JobTests {
 		Assert.Contains("Levels 21 - 25", Then("click LeftButton"));
 
 		Assert.Contains("Ball Skin Store", Then("click Store"));
-		Assert.Contains("button \"Credits\"", Then("click Play", "click Main Menu", "wait 0.1"));
+		Assert.Contains("button \"Credits\"", Then("click Play", "click Main Menu"));
 	}
 
 	[Fact]
