@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Draws the mute toggle at the top right and handles Escape. Here sound being true means muted.
+/// Draws the mute toggle at the top right and handles Escape.
 /// </summary>
 public class MuteButton : Menu {
 	public bool amazonAppStore;
 
-	bool sound;
+	bool muted;
 	public Texture2D buttonMute;
 	public Texture2D buttonUnmute;
 	Texture2D tex;
@@ -41,8 +41,8 @@ public class MuteButton : Menu {
 			// right after.
 			GUI.color = new Color(1,1,1,0);
 			if (GUI.Button(new Rect(Screen.width-relWidth*0.5f-10, 10, relWidth*0.5f, relWidth*0.5f),"")) {
-				sound = !sound;
-				if (sound) {
+				muted = !muted;
+				if (muted) {
 					GetComponent<AudioSource>().volume = 0;
 					tex = buttonUnmute;
 				}
@@ -55,8 +55,6 @@ public class MuteButton : Menu {
 			GUI.color = new Color(1,1,1,1);
 
 			GUI.skin = gS;
-			float x = 0, y = 0;
-			Rect r = new Rect(x,y,buttonWidth,buttonHeight);
 		}
 	}
 }
