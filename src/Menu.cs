@@ -10,7 +10,7 @@ public class Menu : MonoBehaviour {
 	protected int relWidth, relHeight;
 	protected int buttonWidth, buttonHeight;
 	protected Texture2D button, logo;
-	protected GUISkin gS;
+	protected GUISkin guiSkin;
 	// Font size as a fraction of the screen width.
 	protected float fontSize = 0.03f;
 
@@ -22,11 +22,11 @@ public class Menu : MonoBehaviour {
 		buttonHeight = relHeight;
 		button = Resources.Load("Button", typeof(Texture2D)) as Texture2D;
 		logo = Resources.Load("Logo", typeof(Texture2D)) as Texture2D;
-		gS = Resources.Load("Skin", typeof(GUISkin)) as GUISkin;
+		guiSkin = Resources.Load("Skin", typeof(GUISkin)) as GUISkin;
 	}
 
 	public virtual void OnGUI() {
-		GUI.skin = gS;
+		GUI.skin = guiSkin;
 	}
 
 	/// <summary>

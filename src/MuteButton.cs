@@ -54,7 +54,7 @@ public class MuteButton : Menu {
 			}
 			GUI.color = new Color(1,1,1,1);
 
-			GUI.skin = gS;
+			GUI.skin = guiSkin;
 		}
 	}
 }
