@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MenuLevelSelection : Menu {
 	public Texture2D lockedLevel, level, leftButton, rightButton;
-	public int iL;
+	public int page;
 	public int levelsPerPage = 10;
 	int levels = 25;
 
@@ -17,7 +17,7 @@ public class MenuLevelSelection : Menu {
 		leftButton = Resources.Load("LeftButton", typeof(Texture2D)) as Texture2D;
 		rightButton = Resources.Load("RightButton", typeof(Texture2D)) as Texture2D;
 		CrossPromoOldGUI.instance.hide = true;
-		iL = 0;
+		page = 0;
 	}
 
 	public override void OnGUI() {
@@ -32,11 +32,11 @@ public class MenuLevelSelection : Menu {
 		int availableLevels = PlayerPrefs.GetInt("level")+1;
 
 		// The header range stops at 25, so page 2 reads "Levels 21 - 25".
-		if (iL*levelsPerPage+levelsPerPage < 25) {
-			OutlinedText(new Rect(relWidth*3, relHeight*0.05f, relWidth*4, relHeight*0.75f), "Levels "+(iL*levelsPerPage+1)+" - "+(iL*levelsPerPage+levelsPerPage));
+		if (page*levelsPerPage+levelsPerPage < levels) {
+			OutlinedText(new Rect(relWidth*3, relHeight*0.05f, relWidth*4, relHeight*0.75f), "Levels "+(page*levelsPerPage+1)+" - "+(page*levelsPerPage+levelsPerPage));
 		}
 		else {
-			OutlinedText(new Rect(relWidth*3, relHeight*0.05f, relWidth*4, relHeight*0.75f), "Levels "+(iL*levelsPerPage+1)+" - "+25);
+			OutlinedText(new Rect(relWidth*3, relHeight*0.05f, relWidth*4, relHeight*0.75f), "Levels "+(page*levelsPerPage+1)+" - "+levels);
 		}
 
 		Rect r = new Rect(xMod, yMod,relWidth,relWidth);
@@ -45,8 +45,8 @@ public class MenuLevelSelection : Menu {
 
 		// This is the exclusive end of the page. On page 2, with 10 per page and 25 levels, it
 		// gives 21..25 (limit 26), not 21..30.
-		int limit = iL*levelsPerPage+1+levelsPerPage > levels ? levels+1 : iL*levelsPerPage+1+levelsPerPage;
-		for (int i = iL*levelsPerPage+1; i < limit; i++ ) {
+		int limit = page*levelsPerPage+1+levelsPerPage > levels ? levels+1 : page*levelsPerPage+1+levelsPerPage;
+		for (int i = page*levelsPerPage+1; i < limit; i++ ) {
 			if (i == 1 || availableLevels >= i) {
 				GUI.DrawTexture(r, level);
 				DrawOutline(r, ""+i);
@@ -68,7 +68,7 @@ public class MenuLevelSelection : Menu {
 			// With relWidth 100 the cells sit at 285, 395, 505 and 615. At 725 the row wraps, so
 			// there are four per row.
 			if (r.x >= relWidth*7) {
-				r.x = (int)(relWidth*2.85f);
+				r.x = xMod;
 				r.y+=relHeight*2;
 			}
 		}
@@ -89,11 +89,6 @@ public class MenuLevelSelection : Menu {
 			}
 		}
 
-		r.x = relWidth*3;
-		r.y = relHeight*7.3f;
-		r.width = buttonWidth;
-		r.height = buttonHeight;
-
 		r = new Rect(Screen.width-buttonWidth-10,Screen.height-buttonHeight-10,buttonWidth,buttonHeight);
 		GUI.DrawTexture(r, button);
 		DrawOutline(r, "Store");
@@ -103,7 +98,6 @@ public class MenuLevelSelection : Menu {
 			Destroy(this);
 			gameObject.AddComponent<MenuSelection>();
 		}
-		r.x+=relWidth*2;
 
 		r = new Rect(10,Screen.height-buttonHeight-10,buttonWidth,buttonHeight);
 		GUI.DrawTexture(r, button);
@@ -119,12 +113,12 @@ public class MenuLevelSelection : Menu {
 	/// left from 0 goes to 2 and right from 2 goes back to 0.
 	/// </summary>
 	void Switch(int i) {
-		iL+=i;
-		if (iL < 0) {
-			iL = Mathf.CeilToInt((float)levels/(float)levelsPerPage)-1;
+		page+=i;
+		if (page < 0) {
+			page = Mathf.CeilToInt((float)levels/levelsPerPage)-1;
 		}
-		else if (iL >= Mathf.CeilToInt((float)levels/(float)levelsPerPage)) {
-			iL = 0;
+		else if (page >= Mathf.CeilToInt((float)levels/levelsPerPage)) {
+			page = 0;
 		}
 	}
 }
