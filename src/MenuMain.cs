@@ -52,9 +52,6 @@ public class MenuMain : Menu {
 			GUI.skin.label.fontSize = (int)(fontSize*Screen.width);
 			GUI.skin.button.fontSize = (int)(fontSize*Screen.width);
 
-			float x1 = relWidth;
-			float yMod = relHeight*8.7f;
-
 			r = new Rect(10,10,buttonWidth,buttonHeight);
 			MoreGamesButton(r);
 
@@ -75,9 +72,7 @@ public class MenuMain : Menu {
 			DrawFreeGame(new Rect(relWidth*0.5f,relHeight*4.5f,relWidth*2, relWidth*2.05f));
 		}
 		else {
-			Rect r = new Rect(relWidth*2,relHeight*1,relWidth*6,relWidth*4.19f); // credits
-
-			r = new Rect(relWidth*2,relHeight*1.1f,relWidth*6,relHeight);
+			Rect r = new Rect(relWidth*2,relHeight*1.1f,relWidth*6,relHeight);
 			// The header is drawn as an outline and then as a white label on top. Alignment and
 			// colour are put back afterwards because the skin is shared.
 			GUI.skin.label.alignment = TextAnchor.UpperCenter;
