@@ -40,12 +40,11 @@ public class MenuSelection : Menu {
 		r.y = relHeight*7;
 		r.width = buttonWidth;
 		r.height = buttonHeight;
-		OutlinedText(r, ""+selector.CurrentSelectionName());
+		OutlinedText(r, selector.CurrentSelectionName());
 
 		// if locked
 		if (selector.IsCurrentSelectionLocked()) {
 			r.y = relHeight*8;
-			string s = selector.CurrentSelectionCost()+"";
 			// An unaffordable skin gets a disabled unlock button. GUI.enabled is reset afterwards
 			// so the later buttons stay live.
 			if (credits < selector.CurrentSelectionCost()) {
@@ -53,7 +52,7 @@ public class MenuSelection : Menu {
 			}
 			r.x = relWidth*4;
 			GUI.DrawTexture(r, button);
-			OutlinedText(r, "Unlock: "+s);
+			OutlinedText(r, "Unlock: "+selector.CurrentSelectionCost());
 			if (GUI.Button(r, "")) {
 				// The cost is read after unlocking, still for the same currentSelection. The new
 				// balance is written to PlayerPrefs at once.

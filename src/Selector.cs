@@ -17,7 +17,6 @@ public class Selector : MonoBehaviour {
 	}
 
 	void Start () {
-		int cs = 0;
 		for (int i = 0; i < objects.Length; i++) {
 			objects[i].gameObject.SetActive(false);
 			objects[i].gameObject.transform.localPosition = Vector3.zero;
@@ -32,8 +31,8 @@ public class Selector : MonoBehaviour {
 		}
 
 		// Always opens on entry 0, whatever skin was chosen before.
-		SelectObject(cs);
-		currentSelection = cs;
+		SelectObject(0);
+		currentSelection = 0;
 
 		// With no chosen copy yet, entry 0 becomes the default.
 		if (Utility.instance.selectedObject == null) {
