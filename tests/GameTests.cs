@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // One class, so that the tests run one after another on the engine's single world.
-public class JobTests {
+public class GameTests {
 	static readonly string[] toLevel1 = { "click Play", "click 1", "wait 1" };
 	readonly string prefs = Path.GetTempFileName();
 	StringWriter output;
